@@ -17,7 +17,9 @@ public abstract class IStorageSynchronizationListener : GalaxyTypeAwareListenerS
   internal IStorageSynchronizationListener(IntPtr cPtr, bool cMemoryOwn) : base(GalaxyInstancePINVOKE.IStorageSynchronizationListener_SWIGUpcast(cPtr), cMemoryOwn) {
       // Maps the native pointer to this instance so the static callbacks can find it.
       // Dictionary.Add throws if the same pointer is already registered.
-      listeners.Add(cPtr, this);
+      lock(listeners) {
+        listeners.Add(cPtr, this);
+      }
       swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -42,14 +44,16 @@ public abstract class IStorageSynchronizationListener : GalaxyTypeAwareListenerS
         GalaxyInstance.ListenerRegistrar().Unregister(Galaxy.Api.GalaxyTypeAwareListenerStorageSynchronization.GetListenerType(), this);
       }
       if (swigCPtr.Handle != IntPtr.Zero) {
+        IntPtr tmpPtr = swigCPtr.Handle;
+        // Removed from the map before the native object is freed, so a listener that is given the
+        // same address next can be mapped, and later native callbacks for this pointer are ignored.
+        lock(listeners) {
+          if (listeners.ContainsKey(tmpPtr)) listeners.Remove(tmpPtr);
+        }
         if (swigCMemOwn) {
           swigCMemOwn = false;
           GalaxyInstancePINVOKE.delete_IStorageSynchronizationListener(swigCPtr);
         }
-        IntPtr tmpPtr = swigCPtr.Handle;
-        // Removed from the map once the handle is released, so later native callbacks for this
-        // pointer are ignored.
-        if (listeners.ContainsKey(tmpPtr)) listeners.Remove(tmpPtr);
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
       GC.SuppressFinalize(this);
@@ -90,17 +94,22 @@ public abstract class IStorageSynchronizationListener : GalaxyTypeAwareListenerS
   private static void SwigDirectorOnStorageSynchronizationSuccess(IntPtr cPtr) {
       // A callback for a pointer that is not in the map, such as one already disposed, is silently
       // dropped.
-      if (listeners.ContainsKey(cPtr)) listeners[cPtr].OnStorageSynchronizationSuccess();
+      IStorageSynchronizationListener listener;
+      lock(listeners) listeners.TryGetValue(cPtr, out listener);
+      if (listener != null) listener.OnStorageSynchronizationSuccess();
   }
 
   [MonoPInvokeCallback(typeof(SwigDelegateIStorageSynchronizationListener_1))]
   private static void SwigDirectorOnStorageSynchronizationFailure(IntPtr cPtr, int failureReason) {
       // The int is cast to the enum without a range check, so a code outside 0 and 1 arrives as an
       // unnamed FailureReason value.
-      if (listeners.ContainsKey(cPtr)) listeners[cPtr].OnStorageSynchronizationFailure((Galaxy.Api.IStorageSynchronizationListener.FailureReason) failureReason);
+      IStorageSynchronizationListener listener;
+      lock(listeners) listeners.TryGetValue(cPtr, out listener);
+      if (listener != null) listener.OnStorageSynchronizationFailure((Galaxy.Api.IStorageSynchronizationListener.FailureReason) failureReason);
   }
   /// <summary>
-  /// Shared by every instance and keyed by native pointer.
+  /// Shared by every instance and keyed by native pointer. Every use locks on it, as instances are
+  /// made, disposed and finalized on different threads.
   /// </summary>
   private static Dictionary<IntPtr, IStorageSynchronizationListener> listeners = new Dictionary<IntPtr, IStorageSynchronizationListener>();
   private static Type[] swigMethodTypes0 = new Type[] { };

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Threading.Tasks;
 using Galaxy.Api;
 using Xunit;
 
@@ -28,6 +29,8 @@ public class ListenerTests {
 
   [Fact]
   public void GlobalListenerHearsResultsUntilDisposed() {
+    // Listeners made and disposed on many threads at once must leave the shared map whole.
+    Parallel.For(0, 1000000, i => new PlainListener().Dispose());
     var listener = new GlobalListener();
     SignalStorageSynchronizationSuccess();
     SignalStorageSynchronizationFailure((int) IStorageSynchronizationListener.FailureReason.FAILURE_REASON_CONNECTION_FAILURE);
