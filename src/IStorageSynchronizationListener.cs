@@ -86,8 +86,7 @@ public abstract class IStorageSynchronizationListener : GalaxyTypeAwareListenerS
 
   private bool SwigDerivedClassHasMethod(string methodName, Type[] methodTypes) {
     MethodInfo methodInfo = this.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, methodTypes, null);
-    bool hasDerivedMethod = methodInfo.DeclaringType.IsSubclassOf(typeof(IStorageSynchronizationListener));
-    return hasDerivedMethod;
+    return methodInfo.DeclaringType.IsSubclassOf(typeof(IStorageSynchronizationListener));
   }
 
   [MonoPInvokeCallback(typeof(SwigDelegateIStorageSynchronizationListener_0))]
